@@ -50,7 +50,7 @@ public class CarControl : MonoBehaviour {
 
 		frameIndex = 0;
 		acceleration = 0;
-		if (isSound) {
+		if (!isSound) {
 			if (GetComponent<AudioSource>().isPlaying){
 				GetComponent<AudioSource>().enabled = false;
 			}	
@@ -74,7 +74,7 @@ public class CarControl : MonoBehaviour {
 		GetComponent<Rigidbody>().drag = GetComponent<Rigidbody>().velocity.magnitude * 0.045f * temp;
 		
 		for (int i = 0; i < gearRatio.Length; i++){
-			if(FLCollider.rpm * gearRatio[gearRatioIndex] < maxRPM){
+			if(FLCollider.rpm * gearRatio[i] < maxRPM){
 				gearRatioIndex = i;
 				break;	
 			}

@@ -57,6 +57,7 @@ public class PauseUI: MonoBehaviour
 							{
 								Meter.pass = 0;
 								isLoad = true;
+								isPause = false;
 								// Reloads the current level and resets the time scale that pausing
 								// set to 0.
 								Application.LoadLevel(Application.loadedLevelName);

@@ -1,0 +1,7 @@
+/// <summary>
+/// Set while the kart heads the wrong way, which inverts the rank changes.
+/// </summary>
+public class WrongDerection {
+
+	public static bool wrongWay;
+}
