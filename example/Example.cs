@@ -136,8 +136,8 @@ public static class Example
 		if (Application.loadedLevelName == "RaceScene")
 		{
 			status += $" | rank {CarRank.carRank}";
-			for (int i = 0; i < 5; i++)
-				status += $" | AutoCar{i} {GameObject.Find("AutoCar" + i).transform.position} speed {GameObject.Find("AutoCar" + i).GetComponent<NavMeshAgent>().speed}";
+			foreach (var car in GameObject.scene.Where(o => o.name.StartsWith("AutoCar")))
+				status += $" | {car.name} {car.transform.position} speed {car.GetComponent<NavMeshAgent>().speed}";
 		}
 		return status;
 	}

@@ -52,7 +52,7 @@ namespace UnityEngine
 
 		public void SendMessage(string method, object value = null)
 		{
-			foreach (var component in components.ToList())
+			foreach (var component in components)
 			{
 				if (component is Behaviour behaviour && !behaviour.enabled)
 					continue;
