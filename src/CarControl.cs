@@ -29,7 +29,7 @@ public class CarControl : MonoBehaviour {
 	public GameObject smoke;
 	public AudioClip moveSound;
 	private float maxRPM;
-	public static float temp = 1f;
+	public static float dragRatio = 1f;
 	public static float motorRatio;
 	private int frameIndex;
 	private float acceleration;
@@ -69,9 +69,9 @@ public class CarControl : MonoBehaviour {
 		FLCollider.steerAngle = 0;
 		FRCollider.steerAngle = 0;
 		
-		// Drag grows with speed: at 20 m/s with temp 1, drag is 0.9. With temp 0 during full
-		// acceleration, there is no drag.
-		GetComponent<Rigidbody>().drag = GetComponent<Rigidbody>().velocity.magnitude * 0.045f * temp;
+		// Drag grows with speed: at 20 m/s with dragRatio 1, drag is 0.9. With dragRatio 0 during
+		// full acceleration, there is no drag.
+		GetComponent<Rigidbody>().drag = GetComponent<Rigidbody>().velocity.magnitude * 0.045f * dragRatio;
 		
 		for (int i = 0; i < gearRatio.Length; i++){
 			if(FLCollider.rpm * gearRatio[i] < maxRPM){
@@ -129,11 +129,11 @@ public class CarControl : MonoBehaviour {
 
 		if(Meter.accelerateFull == true){
 			motorRatio = Meter.passSpeed + 7;
-			temp = 0;
+			dragRatio = 0;
 			maxRPM = 10000;
 		}else{
 			motorRatio = 1;
-			temp = Meter.dragSpeed;
+			dragRatio = Meter.dragSpeed;
 			maxRPM = 30000f;
 		}
 
@@ -142,7 +142,7 @@ public class CarControl : MonoBehaviour {
 		if(transform.rotation.eulerAngles.x > 180){
 			if(transform.rotation.eulerAngles.x < 355){
 				motorRatio = 0.5f;
-				temp = Meter.dragSpeed + 1;
+				dragRatio = Meter.dragSpeed + 1;
 			}
 		}
 	
