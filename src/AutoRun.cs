@@ -100,9 +100,9 @@ public class AutoRun : MonoBehaviour {
 
 		// The flag is cleared before the switch, so one request gives exactly one +3 speed boost.
 		// An unlisted name is dropped, and the first AutoRun to update takes the request.
-		if(OnTriggerObstacle.SharedInstance.GlobalAutoCarSpeedBoolVar == true){
-			OnTriggerObstacle.SharedInstance.GlobalAutoCarSpeedBoolVar = false;	
-			switch(OnTriggerObstacle.SharedInstance.GlobalAutoCarSpeedStringVar){
+		if(OnTriggerObstacle.SharedInstance.isSpeedUp == true){
+			OnTriggerObstacle.SharedInstance.isSpeedUp = false;	
+			switch(OnTriggerObstacle.SharedInstance.speedUpCarName){
 			case "AutoCar0":
 				car0.speed = car0.speed + 3f;
 				break;

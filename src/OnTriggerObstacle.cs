@@ -6,8 +6,8 @@ using UnityEngine;
 public class OnTriggerObstacle : MonoBehaviour {
 
 	public static OnTriggerObstacle SharedInstance;
-	public bool GlobalAutoCarSpeedBoolVar;
-	public string GlobalAutoCarSpeedStringVar;
+	public bool isSpeedUp;
+	public string speedUpCarName;
 
 	void Start () {
 		SharedInstance = this;
@@ -15,7 +15,7 @@ public class OnTriggerObstacle : MonoBehaviour {
 
 	void OnTriggerEnter(Collider enterObject)
 	{
-		GlobalAutoCarSpeedStringVar = enterObject.gameObject.name;
-		GlobalAutoCarSpeedBoolVar = true;
+		speedUpCarName = enterObject.gameObject.name;
+		isSpeedUp = true;
 	}
 }

@@ -229,7 +229,7 @@ public class GameTests
 		GameObject.Find("Obstacle").SendMessage("OnTriggerEnter", Get<Collider>("FLWheel"));
 		Run(1);
 		Assert.Equal(new[] { 10f, 10f, 13f, 10f, 10f }, Enumerable.Range(0, 5).Select(i => Get<NavMeshAgent>("AutoCar" + i).speed));
-		Assert.False(OnTriggerObstacle.SharedInstance.GlobalAutoCarSpeedBoolVar);
+		Assert.False(OnTriggerObstacle.SharedInstance.isSpeedUp);
 	}
 
 	static void Pass(string first, string then, int car)
